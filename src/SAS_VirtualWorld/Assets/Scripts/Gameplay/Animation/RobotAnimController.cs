@@ -150,7 +150,7 @@ public class RobotAnimController : VehiculeAnimController
 				nom =  "run";
 				break;
 			case anim_mvnt_SwimIdle:
-				nom =  "swimIdle";
+				nom =  "swimidle";
 				break;
 			case anim_mvnt_Swim:
 				nom =  "swim";

@@ -142,6 +142,7 @@ public class Population_Generator
 	public void generer(Parametres_terrain parametres_terrain) {
 
 		generation_over = false;
+		elements_enregistres = false;
 
 		populationGenerator = TerrainGeneratorController.instancier_population_generator();
 		populationGenerator.name = nom + "_Generator";
