@@ -17,8 +17,10 @@ public class Terrain_tests : Scene_test {
 		proche(new Vector3(50, 0, 50), objet("Spawn").transform.position);
 		Assert.NotEmpty(elements("Arbres_Generator"));
 
-		Scene_demo.attendre(2.5f);
+		//la generation est relancee jusqu'au total, et finie avant le temps alloue
+		Scene_demo.attendre(1.1f);
 		Assert.True(generateur.is_generation_finished());
+		Assert.Equal(30, elements("Arbres_Generator").Length);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Zone"));
 		Assert.NotNull(GameObject.FindWithTag("Terrain"));
 		foreach (GameObject element in elements("Arbres_Generator").Concat(elements("Rochers_Generator"))){
@@ -62,6 +64,23 @@ public class Terrain_tests : Scene_test {
 		Scene_demo.attendre(2.5f);
 
 		Assert.Null(objet("Rocher_perdu"));
+		Assert.NotEmpty(elements("Rochers_Generator"));
+	}
+
+	[Fact]
+	public void les_elements_ajoutes_apres_l_enregistrement_sont_tous_supprimes(){
+		generateur.generer_theme("desert");
+		Population_Generator rochers = generateur.liste_Themes.liste_TerrainGeneratorsThemes[0].liste_TerrainGenerators[0];
+		rochers.enregistrer_elements();
+		for (int i = 1; i <= 3; i++){
+			GameObject ajoute = new GameObject("Rocher_ajoute_" + i);
+			ajoute.AddComponent<TouchTheGround>();
+			ajoute.transform.parent = objet("Rochers_Generator").transform;
+		}
+
+		rochers.finir_process_generation();
+
+		Assert.Empty(elements("Rochers_Generator").Where(e => e.name.StartsWith("Rocher_ajoute")));
 		Assert.NotEmpty(elements("Rochers_Generator"));
 	}
 

@@ -26,7 +26,8 @@ public class Vaisseau_tests : Scene_test {
 		Assert.Equal(1f, boite.size.y);
 
 		Scene_demo.attendre(3);
-		Assert.True(boite.size.y > 25);
+		//il s'arrete a sa longueur max, a un pas pres
+		Assert.InRange(boite.size.y, 25f, 25.2f);
 		proche(objet("Point_de_mire").transform.position, joueur.transform.position, 0.3f);
 
 		rayon.SetActive(false);

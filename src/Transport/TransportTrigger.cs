@@ -62,7 +62,7 @@ public class TransportTrigger : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider other){
-		if (declenchement_trigger){
+		if (declenchement_trigger && other.transform.gameObject.Equals(local_player) ){
 			stopper_transport();
 		}
 	}
@@ -148,17 +148,19 @@ public class TransportTrigger : MonoBehaviour {
 	/// Stoppper le transport, rendre le controle au joueur
 	////////////////////////////////////////////
 	public void stopper_transport(){
+		//camera et controles ne sont rendus que si un transport est en cours
+		bool transport_en_cours = player != null;
 		moveOn = false;
 		interompre_transport = true;
 		player = null;
 		player = null;
 		controller = null;
 
-		if (zoom_max_during_transport){
+		if (zoom_max_during_transport && transport_en_cours){
 			camera.GetComponent<WowCamera_003>().zoomer_to_value ( zoom_distance );
 		}
 
-		if (script_move != null){		
+		if (script_move != null && transport_en_cours){		
 			script_move.enabled = true;
 		}
 

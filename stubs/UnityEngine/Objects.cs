@@ -162,6 +162,12 @@ namespace UnityEngine
 
 		public bool IsChildOf(Transform other) => this == other || (parent != null && parent.IsChildOf(other));
 
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+		public Transform GetChild(int index) => children[index];
+
+		// as Unity's, it walks the live list of children by index
+		public IEnumerator GetEnumerator()
+		{
+			for (int i = 0; i < children.Count; i++) yield return children[i];
+		}
 	}
 }

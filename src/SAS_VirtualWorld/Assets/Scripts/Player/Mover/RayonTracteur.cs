@@ -59,6 +59,7 @@ public class RayonTracteur : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (start_agrandir_rayon_tracteur){
+			start_agrandir_rayon_tracteur = false;
 			StartCoroutine(agrandir_rayon_tracteur());
 		}
 
@@ -119,14 +120,20 @@ public class RayonTracteur : MonoBehaviour {
 	{
 		yield return new WaitForSeconds (3);
 
-		float new_height = (float) (collider_rayon.size.y + 0.05 * vitesse_descente);
-		float new_center_Y = new_height / 2;
+		//une seule coroutine : le rayon s'agrandit a chaque image jusqu'a sa longueur max
+		bool agrandir = true;
+		while (agrandir){
+			float new_height = (float) (collider_rayon.size.y + 0.05 * vitesse_descente);
+			float new_center_Y = new_height / 2;
 
-		collider_rayon.size = new Vector3(collider_rayon.size.x, new_height, collider_rayon.size.z);
-		collider_rayon.center = new Vector3(collider_rayon.center.x, new_center_Y, collider_rayon.center.z);
+			collider_rayon.size = new Vector3(collider_rayon.size.x, new_height, collider_rayon.size.z);
+			collider_rayon.center = new Vector3(collider_rayon.center.x, new_center_Y, collider_rayon.center.z);
 
-		if (new_height > longueur_rayon)
-			start_agrandir_rayon_tracteur = false;
+			if (new_height > longueur_rayon)
+				agrandir = false;
+			else
+				yield return null;
+		}
 	}
 
 

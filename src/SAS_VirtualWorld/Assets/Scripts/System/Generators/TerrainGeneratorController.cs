@@ -66,7 +66,7 @@ public class TerrainGeneratorTheme
 	public void finir_process_generation()
 	{
 		foreach (Population_Generator generator in liste_TerrainGenerators) {
-			generator.finir_process_generation();
+			if (! generator.generation_over) generator.finir_process_generation();
 		}
 	}
 
@@ -277,8 +277,10 @@ public class Population_Generator
 	public void nettoyer()
 	{
 		Transform[] toutlesenfants = populationGenerator.transform.GetComponents<Transform>();
-		foreach (Transform child in populationGenerator.transform)
+		//a rebours : supprimer un enfant decale les suivants
+		for (int i = populationGenerator.transform.childCount - 1; i >= 0; i--)
 		{
+			Transform child = populationGenerator.transform.GetChild(i);
 			//different du populate object !!!
 			if (child != populationGenerator.transform)
 			{
@@ -449,6 +451,7 @@ public class TerrainGeneratorController : MonoBehaviour {
 
 				current_theme = liste_Themes.generer_theme( parametres_terrain );
 				//generer celui instancié : il a un certain type de position
+				start_listen_ending_generation_process = true;
 
 				StartCoroutine(generation_countdown());
 			}
