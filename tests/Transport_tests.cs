@@ -3,14 +3,6 @@ using Xunit;
 
 public class Transport_tests : Scene_test {
 
-	//un autre corps entre dans la boite de l'ascenseur puis en sort
-	static void le_vaisseau_traverse_l_ascenseur(){
-		objet("Vaisseau").transform.position = new Vector3(-60, 5, -60);
-		Scene_demo.attendre(0.1f);
-		objet("Vaisseau").transform.position = new Vector3(-60, 20, 60);
-		Scene_demo.attendre(0.1f);
-	}
-
 	[Fact]
 	public void le_joueur_entre_dans_l_ascenseur_et_arrive_au_dernier_waypoint(){
 		GameObject joueur = objet("LocalPlayer");
@@ -19,8 +11,10 @@ public class Transport_tests : Scene_test {
 		Scene_demo.attendre(0.5f);
 		Assert.False(joueur.GetComponent<MoveController>().enabled);
 		Assert.Equal(40f, composant<WowCamera_003>("Main Camera").get_zoom_value());
-		//un autre corps qui sort de la boite n'arrete pas le transport
-		le_vaisseau_traverse_l_ascenseur();
+		//un autre corps qui entre dans la boite puis en sort n'arrete pas le transport
+		objet("Vaisseau").transform.position = new Vector3(-60, 5, -60);
+		Scene_demo.attendre(0.1f);
+		objet("Vaisseau").transform.position = new Vector3(-60, 20, 60);
 
 		Scene_demo.attendre(4);
 		//arrive a moins de 30 cm, comme le veut move_on
