@@ -28,7 +28,7 @@ public class TransportTrigger : MonoBehaviour {
 	private GameObject waypoint_dest;
 	private Transform parent_waypoints;
 	private bool moveOn;
-	private bool interompre_transport;
+	private bool interrompre_transport;
 	private int index_current_waypoint = -1;
 
 	private float distance_waypoints;
@@ -47,7 +47,7 @@ public class TransportTrigger : MonoBehaviour {
 
 	private void Update()
 	{
-		if (moveOn && !interompre_transport)
+		if (moveOn && !interrompre_transport)
 			{
 			move_on();
 		}	
@@ -57,7 +57,7 @@ public class TransportTrigger : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 
 		if (declenchement_trigger && other.transform.gameObject.Equals(local_player) ){
-			activer_transport(other.transform.gameObject.transform.root.gameObject);
+			activer_transport(other.transform.root.gameObject);
 		}
 	}
 
@@ -95,7 +95,7 @@ public class TransportTrigger : MonoBehaviour {
 
 		}
 
-		interompre_transport = false;
+		interrompre_transport = false;
 		this.autoriser_monture = autoriser_monture;
 
 		player = objet_a_transporter;
@@ -151,8 +151,7 @@ public class TransportTrigger : MonoBehaviour {
 		//camera et controles ne sont rendus que si un transport est en cours
 		bool transport_en_cours = player != null;
 		moveOn = false;
-		interompre_transport = true;
-		player = null;
+		interrompre_transport = true;
 		player = null;
 		controller = null;
 
@@ -204,7 +203,7 @@ public class TransportTrigger : MonoBehaviour {
 					/// 
 					////////////////////////////
 
-					GameObject waypoint = GetComponent < Transform > ().gameObject ;
+					GameObject waypoint = gameObject ;
 					GameObject waypointBis = Liste_waypoints_interpoles[0];
 
 					Vector3 direction = (waypointBis.transform.position -  waypoint.transform.position)* facteur_interpolation_fin_trajectoire;
@@ -361,8 +360,8 @@ public class TransportTrigger : MonoBehaviour {
 			if (index_current_waypoint == 0)
 				distance_waypoints = Vector3.Distance(waypoint_dest.transform.position , player.transform.position );
 			else {
-				GameObject waypoint_byd = Liste_waypoints_interpoles[index_current_waypoint - 1];
-				distance_waypoints = Vector3.Distance(waypoint_dest.transform.position , waypoint_byd.transform.position );
+				GameObject waypoint_precedent = Liste_waypoints_interpoles[index_current_waypoint - 1];
+				distance_waypoints = Vector3.Distance(waypoint_dest.transform.position , waypoint_precedent.transform.position );
 			}
 
 			moveOn = true;
@@ -378,7 +377,7 @@ public class TransportTrigger : MonoBehaviour {
 	/// </summary>
 	void move_on(){
 
-		if (interompre_transport || ( !autoriser_monture && VehiculeSeatController.vehicule_linked_to_player != null ) ) {
+		if (interrompre_transport || ( !autoriser_monture && VehiculeSeatController.vehicule_linked_to_player != null ) ) {
 			moveOn = false;
 			stopper_transport();
 		}
@@ -404,8 +403,6 @@ public class TransportTrigger : MonoBehaviour {
 
 				}
 				else {
-
-					Vector3 Direction_deplacement = controller_target_dir ;
 
 					Vector3 newDirection = controller_target_dir.normalized * vitesse_player * Time.deltaTime;
 
