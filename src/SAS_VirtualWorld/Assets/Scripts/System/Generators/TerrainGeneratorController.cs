@@ -180,7 +180,6 @@ public class Population_Generator
 	{
 		liste_elements = new List<GameObject>();
 
-		Transform[] toutlesenfants = populationGenerator.transform.GetComponents<Transform>();
 		foreach (Transform child in populationGenerator.transform)
 		{
 			if (child != populationGenerator.transform)
@@ -276,7 +275,6 @@ public class Population_Generator
 	//supprimer tous les elements qui sont restés, or ceux instanciés !!!
 	public void nettoyer()
 	{
-		Transform[] toutlesenfants = populationGenerator.transform.GetComponents<Transform>();
 		//a rebours : supprimer un enfant decale les suivants
 		for (int i = populationGenerator.transform.childCount - 1; i >= 0; i--)
 		{
@@ -361,12 +359,12 @@ public class Liste_TerrainPrefabs
 	{
 		if (nom_scene == null) return getRandom();
 
-		foreach (TerrainPrefab hp in liste_TerrainsPrefabs)
+		foreach (TerrainPrefab terrain_prefab in liste_TerrainsPrefabs)
 		{
 
-			if (hp.nom_scene.Equals(nom_scene))
+			if (terrain_prefab.nom_scene.Equals(nom_scene))
 			{
-				return hp.terrain;
+				return terrain_prefab.terrain;
 			}
 		}
 
@@ -384,7 +382,7 @@ public class TerrainGeneratorController : MonoBehaviour {
 
 	//prefabs
 	public GameObject populationGenerator_prefab;
-	public static GameObject populationGenerator_prefabb;
+	public static GameObject populationGenerator_prefab_static;
 
 	public int temps_max_alloue_generation; //on stop la generation au bout d'un certain temps
 
@@ -397,7 +395,7 @@ public class TerrainGeneratorController : MonoBehaviour {
 
 
 	//etat courant
-	GameObject current_terrrain_set;
+	GameObject current_terrain_set;
 	TerrainGeneratorTheme current_theme;
 
 
@@ -413,7 +411,7 @@ public class TerrainGeneratorController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		populationGenerator_prefabb = populationGenerator_prefab;
+		populationGenerator_prefab_static = populationGenerator_prefab;
 	}
 	
 	// Update is called once per frame
@@ -442,11 +440,11 @@ public class TerrainGeneratorController : MonoBehaviour {
 
 		if (liste_Themes.liste_TerrainGeneratorsThemes.Length > 0)
 		{
-			current_terrrain_set = instancier_RandomTerrain(nom_scene);
+			current_terrain_set = instancier_RandomTerrain(nom_scene);
 
-			if (current_terrrain_set != null)
+			if (current_terrain_set != null)
 			{
-				Parametres_terrain parametres_terrain = new Parametres_terrain(current_terrrain_set);
+				Parametres_terrain parametres_terrain = new Parametres_terrain(current_terrain_set);
 				placer_spawn(parametres_terrain);
 
 				current_theme = liste_Themes.generer_theme( parametres_terrain );
@@ -482,9 +480,9 @@ public class TerrainGeneratorController : MonoBehaviour {
 		start_listen_ending_generation_process = false;
 
 		//instance terrain et Generators
-		if (current_terrrain_set != null) {
-			supprimer( current_terrrain_set );
-			current_terrrain_set = null;
+		if (current_terrain_set != null) {
+			supprimer( current_terrain_set );
+			current_terrain_set = null;
 		}
 
 		//theme
@@ -497,13 +495,12 @@ public class TerrainGeneratorController : MonoBehaviour {
 
 	GameObject instancier_RandomTerrain(string nom_scene)
 	{
-		GameObject choosenPrefab = liste_TerrainsPrefabs.select_terrain( nom_scene ); ;
+		GameObject choosenPrefab = liste_TerrainsPrefabs.select_terrain( nom_scene );
 
 		if (choosenPrefab != null)
 		{
 			//Instantiate the terrain
-			GameObject new_terrain = (GameObject)Instantiate(choosenPrefab);
-			return new_terrain;
+			return Instantiate(choosenPrefab);
 		}
 
 		return null;
@@ -513,8 +510,7 @@ public class TerrainGeneratorController : MonoBehaviour {
 	public static GameObject instancier_population_generator()
 	{
 		//Instantiate the populationGenerator
-		GameObject newPopGen = (GameObject)Instantiate(populationGenerator_prefabb);
-		return newPopGen;
+		return Instantiate(populationGenerator_prefab_static);
 
 	}
 
