@@ -72,7 +72,7 @@ public class Vitesse : MonoBehaviour
 
     public bool update;  // pour tests
 
-    private Vitesse_vehicule[,] tableau_gloabal_vehicules_vitesses;
+    private Vitesse_vehicule[,] tableau_global_vehicules_vitesses;
 
     private MoveController move_script;
 
@@ -97,7 +97,7 @@ public class Vitesse : MonoBehaviour
         init_liste_parametres_vehicules();
 
         // On calcule les multiplicateurs de vitesses pour chaque ligne des parametres des vehicules
-        init_tableau_gloabal_vitesses_vehicules();
+        init_tableau_global_vitesses_vehicules();
 
 	}
 
@@ -110,7 +110,7 @@ public class Vitesse : MonoBehaviour
 
         if (update){
 
-            init_tableau_gloabal_vitesses_vehicules();
+            init_tableau_global_vitesses_vehicules();
             
         }
 
@@ -204,7 +204,7 @@ public class Vitesse : MonoBehaviour
         }
 
 
-        init_tableau_gloabal_vitesses_vehicules();
+        init_tableau_global_vitesses_vehicules();
     }
 
 	public void supprimer_parametre_particulier_vehicule(Parametre_vitesse_vehicule new_parametre)
@@ -229,7 +229,7 @@ public class Vitesse : MonoBehaviour
 
 		}
 
-		init_tableau_gloabal_vitesses_vehicules();
+		init_tableau_global_vitesses_vehicules();
 	}
 
 
@@ -237,7 +237,7 @@ public class Vitesse : MonoBehaviour
     ////////////////////////////////////////////
     /// On initialise le table de multiplicateur de vitesses
     ////////////////////////////////////////////
-    private void init_tableau_gloabal_vitesses_vehicules()
+    private void init_tableau_global_vitesses_vehicules()
     {
         int nombre_vehicules = liste_parametres_vehicules.Length;
 		int nombre_vitesses = liste_nom_vitesses.Count;
@@ -276,7 +276,7 @@ public class Vitesse : MonoBehaviour
 
 		}
 
-        tableau_gloabal_vehicules_vitesses = new Vitesse_vehicule[nombre_vehicules,nombre_vitesses];
+        tableau_global_vehicules_vitesses = new Vitesse_vehicule[nombre_vehicules,nombre_vitesses];
 
         for (int i = 0 ; i < nombre_vehicules ; i++ ){
             for (int j = 0; j < nombre_vitesses; j++){
@@ -297,7 +297,7 @@ public class Vitesse : MonoBehaviour
 				float facteur_verticmagnitude = facteurs_verticmagnitudes_vehicules[j];
 				float verticmagnitudes_finale_vehicule_fn = verticmagnitudes_f1_vehicule * facteur_verticmagnitude;
 
-				tableau_gloabal_vehicules_vitesses[i, j] = new Vitesse_vehicule(nom_vehicule, nom_vitesse, vitesse_finale_vehicule_fn, rotatespeeds_finale_vehicule_fn, verticmagnitudes_finale_vehicule_fn);
+				tableau_global_vehicules_vitesses[i, j] = new Vitesse_vehicule(nom_vehicule, nom_vitesse, vitesse_finale_vehicule_fn, rotatespeeds_finale_vehicule_fn, verticmagnitudes_finale_vehicule_fn);
 
             }
         }
@@ -307,7 +307,7 @@ public class Vitesse : MonoBehaviour
     ////////////////////////////////////////////
     /// Recuperer les valeurs vitesse/rotatespeed/verticalmagnitude en fonction du nom du vehicule et du nom de la vitesse
     ////////////////////////////////////////////
-    private Vitesse_vehicule get_valeurs_tableau_gloabal_vehicules_vitesses(string nom_vehicule, string nom_vitesse){
+    private Vitesse_vehicule get_valeurs_tableau_global_vehicules_vitesses(string nom_vehicule, string nom_vitesse){
 
         int index_vehicule = -1 ;
 
@@ -322,9 +322,7 @@ public class Vitesse : MonoBehaviour
 
         if (index_vehicule != -1 && index_vitesse != -1) {
 
-            Vitesse_vehicule vitesseVehicule = tableau_gloabal_vehicules_vitesses[index_vehicule,index_vitesse];
-
-			return vitesseVehicule;
+			return tableau_global_vehicules_vitesses[index_vehicule,index_vitesse];
 
 		}
 
@@ -339,7 +337,7 @@ public class Vitesse : MonoBehaviour
     ////////////////////////////////////////////
     private void MAJ_valeurs_vitesse_configuration_actuelle(){
 
-        Vitesse_vehicule vitesse_actuelle = get_valeurs_tableau_gloabal_vehicules_vitesses(current_nom_vehicule, current_nom_vitesse);
+        Vitesse_vehicule vitesse_actuelle = get_valeurs_tableau_global_vehicules_vitesses(current_nom_vehicule, current_nom_vitesse);
 
         current_speed = vitesse_actuelle.speed ;
         current_rotateSpeed = vitesse_actuelle.rotateSpeed ;
