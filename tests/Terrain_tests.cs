@@ -80,7 +80,7 @@ public class Terrain_tests : Scene_test {
 
 		rochers.finir_process_generation();
 
-		Assert.Empty(elements("Rochers_Generator").Where(e => e.name.StartsWith("Rocher_ajoute")));
+		Assert.DoesNotContain(elements("Rochers_Generator"), e => e.name.StartsWith("Rocher_ajoute"));
 		Assert.NotEmpty(elements("Rochers_Generator"));
 	}
 
