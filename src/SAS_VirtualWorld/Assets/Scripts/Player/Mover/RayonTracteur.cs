@@ -198,7 +198,7 @@ public class RayonTracteur : MonoBehaviour {
 
 			GameObject[] liste_wp = new GameObject[1];
 			if (point_de_mire_traction == null)
-				liste_wp = gameObject.GetComponent<TransportTrigger>().Liste_waypoints;
+				liste_wp = transp_trig.Liste_waypoints;
 			else
 				liste_wp[0] = point_de_mire_traction;
 
