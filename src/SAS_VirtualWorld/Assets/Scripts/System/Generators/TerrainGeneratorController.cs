@@ -347,9 +347,7 @@ public class Liste_TerrainPrefabs
 			int current_no_terrain = UnityEngine.Random.Range(0, liste_TerrainsPrefabs.Length);
 			if (current_no_terrain == liste_TerrainsPrefabs.Length) current_no_terrain = liste_TerrainsPrefabs.Length - 1;
 
-			GameObject sceneTerrain = liste_TerrainsPrefabs[current_no_terrain].terrain;
-
-			return sceneTerrain;    
+			return liste_TerrainsPrefabs[current_no_terrain].terrain;
 		}
 		return null;
 	}
